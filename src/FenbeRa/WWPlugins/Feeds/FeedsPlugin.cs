@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using WorldWind.PluginEngine;
 using WorldWind;
-using WorldWind.Net.Wms;
 using System.Windows.Forms;
 
 namespace FenbeRa.WWPlugins.Feeds
