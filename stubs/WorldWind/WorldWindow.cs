@@ -142,8 +142,8 @@ namespace WorldWind
         }
 
         /// <summary>
-        /// The plane through the camera, tilted half the field of view from the view direction
-        /// toward the side opposite to sign·inward, with its normal pointing into the view.
+        /// A side plane through the camera, half the field of view off the view direction; its
+        /// normal points into the view, toward sign·inward.
         /// </summary>
         private Plane SidePlane(double[] up, double[] inward, int sign, double half)
         {

@@ -107,7 +107,7 @@ namespace Feeds.Tests
             using (FeedServer server = new FeedServer(body))
             {
                 RssFeed feed = RssFeed.Read((HttpWebRequest)WebRequest.Create(server.Url));
-                Assert.Equal(1, feed.Channels.Count);
+                Assert.Single(feed.Channels);
                 RssItemCollection items = feed.Channels[0].Items;
                 Assert.Equal(2, items.Count);
                 Assert.Equal("A", items[0].Title);
