@@ -55,23 +55,23 @@ namespace Feeds.Tests
             Assert.Equal("20.25", query["long"]);
             Assert.InRange(Value(query, "n"), -10.5 + 1.8, -10.5 + 2);
             Assert.InRange(Value(query, "s"), -10.5 - 2, -10.5 - 1.8);
-            // The author's East is the smaller longitude.
-            Assert.InRange(Value(query, "e"), 20.25 - 2.1, 20.25 - 1.8);
-            Assert.InRange(Value(query, "w"), 20.25 + 1.8, 20.25 + 2.1);
+            Assert.InRange(Value(query, "e"), 20.25 + 1.8, 20.25 + 2.1);
+            Assert.InRange(Value(query, "w"), 20.25 - 2.1, 20.25 - 1.8);
         }
 
         [Fact]
         public void FarViewFallsBackToAFixedRange()
         {
             // South of the equator: 50 - 70 and -50 + 70 give -20 to 20, and the camera below
-            // -20 makes the south bound -90. Longitudes 175 ± 70 wrap to 105 and -115.
+            // -20 makes the south bound -90. Longitudes 175 ± 70 wrap to 105 and -115: the box
+            // crosses the dateline from west 105 to east -115.
             NameValueCollection query = RequestedView(-50, 175, 30000000);
-            Assert.Equal(new[] { "20", "-90", "105", "-115" }, new[] { query["n"], query["s"], query["e"], query["w"] });
+            Assert.Equal(new[] { "20", "-90", "-115", "105" }, new[] { query["n"], query["s"], query["e"], query["w"] });
 
             DrawArgs drawArgs = new DrawArgs();
             drawArgs.WorldCamera.SetPosition(60, -175, 30000000);
             Calculations.LatLongBox box = Calculations.GetLatLongBox(drawArgs);
-            Assert.Equal(new[] { 90f, -10f, 115f, -105f }, new[] { box.North, box.South, box.East, box.West });
+            Assert.Equal(new[] { 90f, -10f, -105f, 115f }, new[] { box.North, box.South, box.East, box.West });
         }
 
         [Fact]

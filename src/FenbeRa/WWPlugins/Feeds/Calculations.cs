@@ -158,13 +158,13 @@ namespace FenbeRa.WWPlugins.Feeds
             // make sure longitudes are sorted correctly, if not, place them in the correct order
             if (cameraLong >= minLong2 && cameraLong <= maxLong2)
             {
-                box.East = minLong2;
-                box.West = maxLong2;
+                box.East = maxLong2;
+                box.West = minLong2;
             }
             else
             {
-                box.East = maxLong2;
-                box.West = minLong2;
+                box.East = minLong2;
+                box.West = maxLong2;
             }
 
             return box;

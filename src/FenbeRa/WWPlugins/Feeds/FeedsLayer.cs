@@ -87,6 +87,7 @@ namespace FenbeRa.WWPlugins.Feeds
             AboutBox box = new AboutBox();
 
             box.ShowDialog(FeedsPlugin.Parent.WorldWindow);
+            box.Dispose();
         }
     }
 }
