@@ -152,8 +152,8 @@ namespace FenbeRa.WWPlugins.Feeds
             if (cameraLat < minLat) minLat = -90;
 
             // set box collection
-            box.North = (float)maxLat;
-            box.South = (float)minLat;
+            box.North = maxLat;
+            box.South = minLat;
 
             // make sure longitudes are sorted correctly, if not, place them in the correct order
             if (cameraLong >= minLong2 && cameraLong <= maxLong2)
@@ -221,16 +221,16 @@ namespace FenbeRa.WWPlugins.Feeds
                 // planeNear and planeFar are planes bordering one of the left/right clipping planes
                 // they are transformed into a linear equation for x and y in terms of z
                 // then, by solving for (x^2 + y^2 +z^2 = r^2), a point on the surface is obtained
-                double temp = planeNear_A * planeFar_B - planeFar_A * planeNear_B;
+                double determinant = planeNear_A * planeFar_B - planeFar_A * planeNear_B;
                 // division by zero prevention
-                if (temp != 0)
+                if (determinant != 0)
                 {
                     // Cramer's rule on A·x + B·y = -(C·z + D) for both planes gives the edge line
                     // as x and y linear in z.
-                    double transform_A = (planeNear_B * planeFar_C - planeFar_B * planeNear_C) / temp;
-                    double transform_B = (planeNear_B * planeFar_D - planeFar_B * planeNear_D) / temp;
-                    double transform_C = (planeFar_A * planeNear_C - planeNear_A * planeFar_C) / temp;
-                    double transform_D = (planeFar_A * planeNear_D - planeNear_A * planeFar_D) / temp;
+                    double transform_A = (planeNear_B * planeFar_C - planeFar_B * planeNear_C) / determinant;
+                    double transform_B = (planeNear_B * planeFar_D - planeFar_B * planeNear_D) / determinant;
+                    double transform_C = (planeFar_A * planeNear_C - planeNear_A * planeFar_C) / determinant;
+                    double transform_D = (planeFar_A * planeNear_D - planeNear_A * planeFar_D) / determinant;
 
                     // x = transform_A * z + transform_B
                     // y = transform_C * z + transform_D
@@ -258,7 +258,7 @@ namespace FenbeRa.WWPlugins.Feeds
                         // Starting at MaxValue makes the first root always replace it, since any
                         // real distance is smaller.
                         double resultfinalZ = double.MaxValue;
-                        double resultTemp = double.MaxValue;
+                        double closestDistance = double.MaxValue;
                         for (int j = 0; j < values.Length; j++)
                         {
                             // values[j] is the intersection z component
@@ -274,9 +274,9 @@ namespace FenbeRa.WWPlugins.Feeds
 
                             // Of two roots, the one nearer the camera lies on the side of the
                             // globe facing the viewer; the other is on the back.
-                            if (interDist < resultTemp)
+                            if (interDist < closestDistance)
                             {
-                                resultTemp = interDist;
+                                closestDistance = interDist;
                                 resultfinalZ = intersecZ;
                             }
                         }
